@@ -15,6 +15,7 @@ using System.Management;
 using System.Text.RegularExpressions;
 using System.Resources;
 using System.Threading.Tasks;
+using COM1000AudioStreamer.Helpers;
 
 namespace COM1000AudioStreamer
 {

@@ -12,6 +12,7 @@ using System.IO;
 using System.Collections;
 using System.Threading.Tasks;
 using System.Text.RegularExpressions;
+using COM1000AudioStreamer.Helpers;
 
 namespace COM1000AudioStreamer
 {

@@ -10,6 +10,7 @@ using Microsoft.Win32;
 using System.Threading.Tasks;
 using System.Security.Cryptography;
 using System.Management;
+using COM1000AudioStreamer.Helpers;
 
 namespace COM1000AudioStreamer
 {
@@ -230,16 +231,16 @@ namespace COM1000AudioStreamer
 		}
 
 		/// <summary>
-		/// Same throttling as loadPCInfo, fed by PerformanceCounterCollector. Any exception,
+		/// Same throttling as loadPCInfo, fed by CPUUsage. Any exception,
 		/// including a gauge value out of range, is swallowed, leaving the state for the next call.
 		/// </summary>
 		private void SetPCLoadInfo()
 		{
 			try
 			{
-				PerformanceCounterCollector.LoadInfo cpu = PerformanceCounterCollector.GetCPULoad();
+				CPUUsage.CPU cpu = CPUUsage.getCPUCounter();
 
-				int usage = Convert.ToInt16(cpu.cpuload);
+				int usage = Convert.ToInt16(cpu.overall);
 
 				// Both values are in MiB. The shown percentage is 100 minus the free share: 1024
 				// free of 4096 shows 75%.
@@ -741,7 +742,7 @@ namespace COM1000AudioStreamer
 
 			if (UInt32.Parse(tuner.Port) > 9000)
 			{
-				COM1000AudioStreamer.COM24ws.ThomsonBridgeControlPortTypeClient client = new COM1000AudioStreamer.COM24ws.ThomsonBridgeControlPortTypeClient();
+				COM1000AudioStreamer.COM24ws.MinerexBridgeControlPortTypeClient client = new COM1000AudioStreamer.COM24ws.MinerexBridgeControlPortTypeClient();
 				// The service endpoint is the tuner card's address on port 8080, replacing the
 				// configured address.
 				System.ServiceModel.EndpointAddress axx = new System.ServiceModel.EndpointAddress("http://" + tuner.CardIp + ":8080");
@@ -770,7 +771,7 @@ namespace COM1000AudioStreamer
 
 				// If redirecting to the stream output fails, the channel is tuned back to the
 				// tuner's own Ip and Port so it keeps a destination.
-				if (result.Status == COM1000AudioStreamer.COM24ws.CommandStatusEnum.COM_ERR)
+				if (result.Status == COM1000AudioStreamer.COM24ws.StatusEnum.Failure)
 				{
 					//Relock tuner back
 					tuneConfig.IP_Address = tuner.Ip;

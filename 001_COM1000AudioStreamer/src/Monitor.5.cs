@@ -20,9 +20,10 @@ namespace COM1000AudioStreamer
                 {
                     
                     DataGridViewRow selectedrow = dataGridView1.Rows[getTunerIndexValue(tuner, tunelist)];
-                    // Rows marked read-only keep their tuner's current Enabled value.
+                    // Editable rows are unchecked. Rows marked read-only keep their tuner's current
+                    // Enabled value.
                     if (selectedrow.ReadOnly == false)
-                        tuner.Enabled = true;
+                        tuner.Enabled = false;
                 }
             }).ContinueWith((task) =>
             {

@@ -10,7 +10,6 @@ using System.Net;
 using System.Net.Cache;
 using System.Net.NetworkInformation;
 
-using COM1000AudioStreamer.Encoder;
 using COM1000AudioStreamer.Helpers;
 using System.Threading;
 using System.ServiceModel.Configuration;
@@ -21,7 +20,7 @@ using System.Diagnostics;
 using Microsoft.Win32;
 using System.ComponentModel;
 using COM1000AudioStreamer.Logger;
-using DatagridviewCustomControls;
+using static COM1000AudioStreamer.DatagridviewCustomControls;
 
 namespace COM1000AudioStreamer
 {
@@ -191,9 +190,9 @@ namespace COM1000AudioStreamer
             if (!this.DesignMode)
             {
                 // Leftover transcoder processes from an earlier run are checked for before logging
-                // starts. With StopFlag true they are stopped here. During polling the same check
-                // is called with StopFlag false.
-                this.CheckforRogueInstances(StopFlag: true);
+                // starts. With ignorestarttime true they are stopped here. During polling the same check
+                // is called with ignorestarttime false.
+                this.CheckforRogueInstances(ignorestarttime: true);
                 InitializeLogging();
 
                 Version version = Assembly.GetEntryAssembly().GetName().Version;
@@ -521,7 +520,7 @@ namespace COM1000AudioStreamer
             {
                 //this is call VLC tuner process indicator - meaning thread is running vlc (running or not currently running)
                 startinprocess = true;
-                    CheckforRogueInstances(StopFlag: false);
+                    CheckforRogueInstances(ignorestarttime: false);
                 try
                 {
                     int streamsactive = 0;
