@@ -12,6 +12,9 @@ namespace COM1000AudioStreamer.Helpers
         public ProgressModal()
         {
             InitializeComponent();
+            // The owner's worker updates and closes the dialog only once IsHandleCreated is true,
+            // and it may finish before ShowDialog runs, so the handle exists from the start.
+            this.CreateHandle();
         }
 
         public int ProgressMin
