@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Configuration;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -27,9 +26,12 @@ static class Program
     static int Main(string[] args)
     {
         string[] body = args[0].Split('.');
-        if (args.Length == 1)
+        // Mono keeps the user settings of an exe in LocalApplicationData, under its company name.
+        string company = ((AssemblyCompanyAttribute)Attribute.GetCustomAttribute(typeof(Program).Assembly, typeof(AssemblyCompanyAttribute))).Company;
+        string settings = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), company);
+        if (args.Length == 1 && Directory.Exists(settings))
         {
-            File.Delete(ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.PerUserRoamingAndLocal).FilePath);
+            Directory.Delete(settings, true);
         }
         try
         {
@@ -66,7 +68,7 @@ static class Program
         p.Start();
         p.BeginOutputReadLine();
         p.BeginErrorReadLine();
-        if (!p.WaitForExit(180000))
+        if (!p.WaitForExit(120000))
         {
             p.Kill();
         }
@@ -92,6 +94,8 @@ static class Ui
     /// </summary>
     public static Monitor Start()
     {
+        // Application.Run would install this; the test drives the window without it.
+        SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
         Settings.Default.COM1000IPAddress = Headend.Pages;
         Settings.Default.COM1000AlternateIP = "127.0.0.1";
         Settings.Default.LocalIPAddress = "127.0.0.1";
@@ -128,7 +132,7 @@ static class Ui
         }
     }
 
-    public static void Click(Monitor m, string handler)
+    public static void Click(Form m, string handler)
     {
         Call(m, handler, m, EventArgs.Empty);
     }
