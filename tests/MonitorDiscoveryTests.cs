@@ -42,7 +42,7 @@ public class MonitorDiscoveryTests : IClassFixture<Headend>
         Program.Run(GetType(), nameof(DiscoveryInProgram));
     }
 
-    public static void DiscoveryInProgram()
+    internal static void DiscoveryInProgram()
     {
         Monitor m = Discover();
         DataGridView grid = Ui.Grid(m);
@@ -61,7 +61,7 @@ public class MonitorDiscoveryTests : IClassFixture<Headend>
         Program.Run(GetType(), nameof(RefreshInProgram));
     }
 
-    public static void RefreshInProgram()
+    internal static void RefreshInProgram()
     {
         Monitor m = Discover();
         Ui.Click(m, "timer_pollRefreshPage_Tick");
@@ -84,7 +84,7 @@ public class MonitorDiscoveryTests : IClassFixture<Headend>
         return Ui.Text(m, "textBox_log").Split('\n').Count(l => l.Contains("Exceeded available fentetia licenses, unable to start"));
     }
 
-    public static void StartRefusedInProgram()
+    internal static void StartRefusedInProgram()
     {
         Monitor m = Discover();
         Ui.Click(m, "button_startmonitor_Click");
@@ -105,7 +105,7 @@ public class MonitorDiscoveryTests : IClassFixture<Headend>
         Program.Run(GetType(), nameof(RestoredInProgram), keepSettings: true);
     }
 
-    public static void CheckAndSaveInProgram()
+    internal static void CheckAndSaveInProgram()
     {
         Settings.Default.EnableStaticPort = true;
         Monitor m = Discover();
@@ -126,7 +126,7 @@ public class MonitorDiscoveryTests : IClassFixture<Headend>
         Ui.Stop(m);
     }
 
-    public static void RestoredInProgram()
+    internal static void RestoredInProgram()
     {
         Monitor m = Discover();
         Assert.False(Find(m, "1", "4", "2").Enabled);
@@ -167,7 +167,7 @@ public class MonitorDiscoveryTests : IClassFixture<Headend>
         Assert.Equal(System.Drawing.Color.LightGray, Ui.Grid(m).Rows[0].DefaultCellStyle.BackColor);
     }
 
-    public static void EnableRulesInProgram()
+    internal static void EnableRulesInProgram()
     {
         Monitor m = Ui.Start();
         // regular mode: a port in 9000-9999 on this PC's address streams to port - 9000
@@ -209,7 +209,7 @@ public class MonitorDiscoveryTests : IClassFixture<Headend>
         Assert.Equal(1, headend.Count("screen=discovery"));
     }
 
-    public static void MissedPollsInProgram()
+    internal static void MissedPollsInProgram()
     {
         Monitor m = Discover();
         for (int miss = 1; miss <= 3; miss++)

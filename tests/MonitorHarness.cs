@@ -35,7 +35,7 @@ static class Program
         }
         try
         {
-            typeof(Program).Assembly.GetType(body[0]).GetMethod(body[1]).Invoke(null, null);
+            typeof(Program).Assembly.GetType(body[0]).GetMethod(body[1], BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
             return 0;
         }
         catch (TargetInvocationException e)

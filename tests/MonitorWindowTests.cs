@@ -42,7 +42,7 @@ public class MonitorWindowTests
         Program.Run(GetType(), nameof(StartInProgram));
     }
 
-    public static void StartInProgram()
+    internal static void StartInProgram()
     {
         Monitor m = Ui.Start();
         Assert.Equal("COM1000 Audio Streamer 1.0 EVALUATION (64 bit)", m.Text);
@@ -74,7 +74,7 @@ public class MonitorWindowTests
         }
     }
 
-    public static void StartAndStopInProgram()
+    internal static void StartAndStopInProgram()
     {
         Ui.Stop(Ui.Start());
     }
@@ -86,7 +86,7 @@ public class MonitorWindowTests
         Program.Run(GetType(), nameof(SettingsAreBackInProgram), keepSettings: true);
     }
 
-    public static void EditAndSaveSettingsInProgram()
+    internal static void EditAndSaveSettingsInProgram()
     {
         Monitor m = Ui.Start();
         Ui.Get<TabControl>(m, "tabControl1").SelectedIndex = 1;
@@ -104,7 +104,7 @@ public class MonitorWindowTests
         Ui.Stop(m);
     }
 
-    public static void SettingsAreBackInProgram()
+    internal static void SettingsAreBackInProgram()
     {
         Monitor m = Ui.Start();
         Assert.Equal("250", Ui.Text(m, "textBox2"));
@@ -133,7 +133,7 @@ public class MonitorWindowTests
         Program.Run(GetType(), nameof(CloseInProgram));
     }
 
-    public static void CloseInProgram()
+    internal static void CloseInProgram()
     {
         Monitor m = Ui.Start();
         Ui.Set(Ui.Get<object>(m, "monitorInfo"), "_running", true);
@@ -156,7 +156,7 @@ public class MonitorWindowTests
         Program.Run(GetType(), nameof(HeadendDownInProgram));
     }
 
-    public static void HeadendDownInProgram()
+    internal static void HeadendDownInProgram()
     {
         Monitor m = Ui.Start();
         Ui.Poll(m);
@@ -170,7 +170,7 @@ public class MonitorWindowTests
         Program.Run(GetType(), nameof(CpuTickInProgram));
     }
 
-    public static void CpuTickInProgram()
+    internal static void CpuTickInProgram()
     {
         Monitor m = Ui.Start();
         Ui.Get<Control>(m, "label_overallpercent").Text = "";
@@ -199,7 +199,7 @@ public class MonitorWindowTests
         Ui.Call(m, "backgroundWorkerCPU_RunWorkerCompleted", null, new RunWorkerCompletedEventArgs(reading, null, false));
     }
 
-    public static void ThrottlingInProgram()
+    internal static void ThrottlingInProgram()
     {
         Monitor m = Ui.Start();
         Ui.Get<System.Windows.Forms.Timer>(m, "timer_cpu").Stop();
@@ -237,7 +237,7 @@ public class MonitorWindowTests
         Program.Run(GetType(), nameof(LicenceLabelsInProgram));
     }
 
-    public static void LicenceLabelsInProgram()
+    internal static void LicenceLabelsInProgram()
     {
         Monitor m = Ui.Start();
         Assert.Equal("0", Ui.Text(m, "label_dolbylicensetotal"));
@@ -257,7 +257,7 @@ public class MonitorWindowTests
         Program.Run(GetType(), nameof(GetIPAddressInProgram));
     }
 
-    public static void GetIPAddressInProgram()
+    internal static void GetIPAddressInProgram()
     {
         Monitor m = Ui.Start();
         Ui.Get<TextBox>(m, "textBox3").Text = "";
@@ -278,7 +278,7 @@ public class MonitorWindowTests
         Program.Run(GetType(), nameof(StopInProgram));
     }
 
-    public static void StopInProgram()
+    internal static void StopInProgram()
     {
         Monitor m = Ui.Start();
         TunerList list = new TunerList();
@@ -299,7 +299,7 @@ public class MonitorWindowTests
         Program.Run(GetType(), nameof(QamCheckInProgram));
     }
 
-    public static void QamCheckInProgram()
+    internal static void QamCheckInProgram()
     {
         string log = Path.Combine(ExeFolder, "QAMCheck.txt");
         File.Delete(log);

@@ -190,8 +190,8 @@ namespace COM1000AudioStreamer
             if (!this.DesignMode)
             {
                 // Leftover transcoder processes from an earlier run are checked for before logging
-                // starts. With ignorestarttime true they are stopped here. During polling the same check
-                // is called with ignorestarttime false.
+                // starts. With ignorestarttime true they are stopped here. During polling the same
+                // check is called with ignorestarttime false.
                 this.CheckforRogueInstances(ignorestarttime: true);
                 InitializeLogging();
 
