@@ -143,13 +143,7 @@ public class MonitorDiscoveryTests : IClassFixture<Headend>
 
     static Tuner Bind(Monitor m, string ip, string port)
     {
-        Tuner t = new Tuner();
-        t.Chassis = "1";
-        t.Slot = "1";
-        t.Index = "1";
-        t.Ip = ip;
-        t.Port = port;
-        t.Enabled = true;
+        Tuner t = Ui.NewTuner("1", "1", ip, port);
         TunerList list = new TunerList();
         list.Tuners = new[] { t };
         Ui.Set(m, "tunelist", list);

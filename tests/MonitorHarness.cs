@@ -188,6 +188,23 @@ static class Ui
         Until(() => !Get<bool>(m, "retrieveTunersbusy"));
     }
 
+    /// <summary>
+    /// A tuner as the headend lists it, enabled.
+    /// </summary>
+    public static Tuner NewTuner(string chassis, string index, string ip, string port, TunerList.Priority priority = TunerList.Priority.High)
+    {
+        Tuner t = new Tuner();
+        t.Chassis = chassis;
+        t.Slot = "1";
+        t.Index = index;
+        t.Ip = ip;
+        t.Port = port;
+        t.Priority = priority;
+        t.Enabled = true;
+        t.PrevBitrates = new System.Collections.Generic.List<int>();
+        return t;
+    }
+
     public static DataGridView Grid(Monitor m)
     {
         return Get<DataGridView>(m, "dataGridView1");

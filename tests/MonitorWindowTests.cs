@@ -22,20 +22,6 @@ public class MonitorWindowTests
         get { return Path.GetDirectoryName(Application.ExecutablePath); }
     }
 
-    static Tuner NewTuner(string chassis, string index, string ip, string port, TunerList.Priority priority = TunerList.Priority.High)
-    {
-        Tuner t = new Tuner();
-        t.Chassis = chassis;
-        t.Slot = "1";
-        t.Index = index;
-        t.Ip = ip;
-        t.Port = port;
-        t.Priority = priority;
-        t.Enabled = true;
-        t.PrevBitrates = new System.Collections.Generic.List<int>();
-        return t;
-    }
-
     [Fact]
     public void StartShowsTheEvaluationTitleTabsAndLogsIt()
     {
@@ -206,9 +192,9 @@ public class MonitorWindowTests
         Settings.Default.MaxCPUUsage = "50";
         Settings.Default.CPULimitTime = "1";
         TunerList list = new TunerList();
-        list.Tuners = new[] { NewTuner("1", "1", "127.0.0.1", "9001", TunerList.Priority.High),
-            NewTuner("1", "2", "127.0.0.1", "9002", TunerList.Priority.Low),
-            NewTuner("1", "3", "127.0.0.1", "9003", TunerList.Priority.Medium) };
+        list.Tuners = new[] { Ui.NewTuner("1", "1", "127.0.0.1", "9001", TunerList.Priority.High),
+            Ui.NewTuner("1", "2", "127.0.0.1", "9002", TunerList.Priority.Low),
+            Ui.NewTuner("1", "3", "127.0.0.1", "9003", TunerList.Priority.Medium) };
         foreach (Tuner t in list.Tuners) t.VLCPID = int.MaxValue;   // a process that has ended
         Ui.Set(m, "tunelist", list);
         Func<string> throttled = () => string.Concat(list.Tuners.Select(t => t.StoppedByThrottling ? t.Priority.ToString()[0] : '-'));
@@ -282,7 +268,7 @@ public class MonitorWindowTests
     {
         Monitor m = Ui.Start();
         TunerList list = new TunerList();
-        list.Tuners = new[] { NewTuner("1", "1", "127.0.0.1", "9001"), NewTuner("1", "2", "127.0.0.1", "9002") };
+        list.Tuners = new[] { Ui.NewTuner("1", "1", "127.0.0.1", "9001"), Ui.NewTuner("1", "2", "127.0.0.1", "9002") };
         Ui.Set(m, "tunelist", list);
         Ui.Click(m, "button_startmonitor_Click");
         Assert.Equal("Running", Ui.Text(m, "label_monitorstatus"));
@@ -305,7 +291,7 @@ public class MonitorWindowTests
         File.Delete(log);
         Monitor m = Ui.Start();
         TunerList list = new TunerList();
-        list.Tuners = new[] { NewTuner("1", "1", "127.0.0.1", "9001") };
+        list.Tuners = new[] { Ui.NewTuner("1", "1", "127.0.0.1", "9001") };
         Ui.Set(m, "tunelist", list);
         Ui.Call(m, "BindTunerInformation");
         Ui.Until(() => File.Exists(log));
