@@ -82,6 +82,19 @@ public class IxneMexEncoderTests
     }
 
     [Fact]
+    public void DisposeDestroysTheInstanceAndClosesItsFile()
+    {
+        string path = Path.GetTempFileName();
+        IxneMexEncoder e = new IxneMexEncoder();
+        e.SCDDP_Encoder_InitializeFileEncode(path);
+        e.SCDDP_Encoder_EncodeInterleaved16ToFile(new short[] { 1, 2 }, 2, 1);
+        e.Dispose();
+        Assert.Equal(new byte[] { 1, 0, 2, 0 }, File.ReadAllBytes(path));
+        e.Dispose();
+        File.Delete(path);
+    }
+
+    [Fact]
     public void FileEncodeBeforeInitializeFails()
     {
         using (IxneMexEncoder e = new IxneMexEncoder())

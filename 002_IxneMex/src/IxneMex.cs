@@ -205,6 +205,8 @@ namespace IxneMex
                 int * outMOutputBufferUU = (int *)((byte *) inT + 4U);
                 NativeModule.delete((void *) (*outMOutputBufferUU));
                 NativeModule.delete(inT);
+                // Cleared so a second Dispose frees nothing twice.
+                m_wrapperU = null;
             }
         }
 
@@ -726,16 +728,13 @@ namespace IxneMex
         }
 
         /// <summary>
-        /// Only the false path, reached from the finalizer, runs Destroy.
+        /// Both paths run Destroy: Dispose() with true, the finalizer with false.
         /// </summary>
         protected virtual void Dispose(
             [MarshalAs(UnmanagedType.U1)]
             bool disposing)
         {
-            if (!(disposing)) 
-            {
-                Destroy();
-            }
+            Destroy();
         }
 
         public void Dispose()
