@@ -1,5 +1,7 @@
 using System;
 using System.Linq;
+using System.Net;
+using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using COM1000AudioStreamer;
@@ -71,6 +73,25 @@ public class MonitorDiscoveryTests : IClassFixture<Headend>
         Ui.Grid(m).Refresh();
         Assert.Equal("NewsOne", Ui.Grid(m).Rows[0].Cells["Channel"].FormattedValue);
         Ui.Stop(m);
+
+        // a page whose every other request fails is retried each time, however many came before
+        HttpListener flaky = new HttpListener();
+        flaky.Prefixes.Add("http://127.0.0.1:8083/");
+        flaky.Start();
+        int requests = 0;
+        new Thread(() =>
+        {
+            while (true)
+            {
+                HttpListenerContext c = flaky.GetContext();
+                c.Response.StatusCode = requests++ % 2 == 0 ? 500 : 200;
+                c.Response.Close(Encoding.ASCII.GetBytes("page"), false);
+            }
+        }) { IsBackground = true }.Start();
+        for (int i = 0; i < 3; i++)
+        {
+            Assert.Equal("page", Ui.Call(new XMLManagement(), "RetreiveHTMLPage_Refresh", "127.0.0.1:8083", "/"));
+        }
     }
 
     [Fact]
@@ -132,6 +153,14 @@ public class MonitorDiscoveryTests : IClassFixture<Headend>
         Assert.False(Find(m, "1", "4", "2").Enabled);
         Assert.Equal(TunerList.Priority.Low, Find(m, "2", "1", "3").Priority);
         Assert.Equal(6, Ui.Tuners(m).Tuners.Count(t => t.Index != "-1" && t.Enabled));
+
+        // a tuner missing from the list keeps its saved state when a poll brings it back
+        TunerList shorter = new TunerList();
+        shorter.Tuners = Ui.Tuners(m).Tuners.Where(t => t != Find(m, "1", "4", "2")).ToArray();
+        Ui.Set(m, "tunelist", shorter);
+        Ui.Poll(m);
+        Assert.Equal(8, Ui.Tuners(m).Tuners.Length);
+        Assert.False(Find(m, "1", "4", "2").Enabled);
         Ui.Stop(m);
     }
 

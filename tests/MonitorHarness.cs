@@ -87,7 +87,7 @@ static class Program
 /// </summary>
 static class Ui
 {
-    const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+    const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public;
 
     /// <summary>
     /// Points every address at this machine before the window starts polling.

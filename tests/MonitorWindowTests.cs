@@ -173,7 +173,7 @@ public class MonitorWindowTests
         Program.Run(GetType(), nameof(ThrottlingInProgram));
     }
 
-    static void Reading(Monitor m, float cpu, string since)
+    static void Reading(Monitor m, float cpu, string since, int seconds = 3)
     {
         CPUUsage.CPU reading = new CPUUsage.CPU();
         reading.overall = cpu;
@@ -181,7 +181,7 @@ public class MonitorWindowTests
         reading.TotalMemoryInMiB = 4096;
         Ui.Call(m, "backgroundWorkerCPU_RunWorkerCompleted", null, new RunWorkerCompletedEventArgs(reading, null, false));
         // the next reading comes once the limit time has passed
-        Ui.Set(m, since, DateTime.Now.AddSeconds(-3));
+        Ui.Set(m, since, DateTime.Now.AddSeconds(-seconds));
         Ui.Call(m, "backgroundWorkerCPU_RunWorkerCompleted", null, new RunWorkerCompletedEventArgs(reading, null, false));
     }
 
@@ -214,6 +214,11 @@ public class MonitorWindowTests
         Assert.Equal("-L-", throttled());
         Reading(m, 10, "CPUUnderLimit");
         Assert.Equal("---", throttled());
+
+        // the whole time since the first reading counts, not its seconds part
+        foreach (Tuner t in list.Tuners) t.VLCPID = int.MaxValue;
+        Reading(m, 90, "CPUOverLimit", 61);
+        Assert.Equal("-L-", throttled());
         Ui.Stop(m);
     }
 
@@ -276,6 +281,17 @@ public class MonitorWindowTests
         Assert.Equal(1, Ui.Answer(DialogResult.Yes, () => Ui.Click(m, "button_stopmonitor_Click")));
         Assert.Equal("Stopped", Ui.Text(m, "label_monitorstatus"));
         Assert.Empty(Application.OpenForms.OfType<ProgressModal>());
+
+        // the row's Stop kills a transcoder that is still there after the quit checks
+        Ui.Call(m, "BindTunerInformation");
+        using (Process transcoder = Process.Start("sleep", "30"))
+        {
+            list.Tuners[0].VLCPID = transcoder.Id;
+            Ui.Until(() => transcoder.StartTime.AddSeconds(6) < DateTime.Now);
+            DataGridView grid = Ui.Grid(m);
+            Ui.Call(m, "dataGridView1_CellClick", grid, new DataGridViewCellEventArgs(grid.Columns["killvlc"].Index, 0));
+            Assert.True(transcoder.WaitForExit(5000));
+        }
         Ui.Stop(m);
     }
 

@@ -254,6 +254,8 @@ namespace COM1000AudioStreamer
         private void UpdateTuneList(TunerList temptunelist)
         {
             int tidx;
+            // Tuners whose Enabled state was restored from the saved session below.
+            List<Tuner> restored = new List<Tuner>();
 
             // If the server  has fewer items than the existing list
             if (tunelist.Tuners.Count() > temptunelist.Tuners.Count())
@@ -292,6 +294,7 @@ namespace COM1000AudioStreamer
                             if (tidx > -1)
                             {
                                 temptunelist.Tuners[tidx].Enabled = t.Enabled;
+                                restored.Add(temptunelist.Tuners[tidx]);
                             }
                             else
                             {
@@ -357,9 +360,9 @@ namespace COM1000AudioStreamer
                         t.Enabled = true;
                     }
                 }
-                else
+                else if (!restored.Contains(t))
                 {
-                    //this is a new tuner so set it in motion
+                    //this is a new tuner so set it in motion, unless its saved state was restored above
                     t.Enabled = true;
                     
                 }
@@ -626,7 +629,9 @@ namespace COM1000AudioStreamer
                 foreach (DataGridViewRow dgvr in dataGridView1.Rows)
                 {
                     // Only the given row shows the working icon. Every other row gets a 1x1
-                    // bitmap, which keeps its cell from showing the default image.
+                    // bitmap, which keeps its cell from showing the default image. The bitmap it
+                    // replaces is disposed.
+                    (dataGridView1.Rows[intRow].Cells["working"].Value as IDisposable)?.Dispose();
                     if (intRow == dgvidx)
                     {
                         dataGridView1.Rows[intRow].Cells["working"].Value = new System.Drawing.Bitmap(Properties.Resources.restart32);
@@ -764,9 +769,8 @@ namespace COM1000AudioStreamer
                     process.StartInfo.Arguments = i;
                     process.StartInfo.WindowStyle = ProcessWindowStyle.Normal;
 
-                    // The index is looked up once, and every later write goes through it. If
-                    // tunelist is replaced or reordered while the task runs, those writes land on
-                    // whichever tuner is now at that position.
+                    // A poll on the UI thread may replace or reorder tunelist while the task runs,
+                    // so the index is looked up again before each later use.
                     int tunidx = getTunerIndexValue(t, tunelist);
                     try
                     {
@@ -779,6 +783,7 @@ namespace COM1000AudioStreamer
                         StopVLCProcess(tunelist.Tuners[tunidx], "Tuner Conflict");
                         return 0;
                     }
+                    tunidx = getTunerIndexValue(t, tunelist);
                     tunelist.Tuners[tunidx].VLCPID = process.Id;
                     tunelist.Tuners[tunidx].PendingStop = false;
                     tunelist.Tuners[tunidx].UpdateTime = DateTime.Now;
@@ -791,6 +796,7 @@ namespace COM1000AudioStreamer
                     // reach the UI, through progReport.
                     while ((i = process.StandardOutput.ReadLine()) != null)
                     {
+                        tunidx = getTunerIndexValue(t, tunelist);
                         try
                         {
                                 Action Progressupdate = null;
@@ -857,6 +863,7 @@ namespace COM1000AudioStreamer
                                             {
                                                 double bitratemetric = 0.0;
                                                 double.TryParse(bitrate, out bitratemetric);
+                                                tunidx = getTunerIndexValue(t, tunelist);
 
                                                 tunelist.Tuners[tunidx].InputBitrate = bitratemetric.ToString("0.00") + " Mb/s";
 
@@ -894,8 +901,8 @@ namespace COM1000AudioStreamer
                                                             // start.
                                                             if (process.StartTime.AddSeconds(45) < DateTime.Now)
                                                             {
-                                                            //if all of the recent samples are below .1
-                                                            if(tunelist.Tuners[tunidx].PrevBitrates.Max() < 0.1 && tunelist.Tuners[tunidx].PrevBitrates.Count >= concurrentBitrate)
+                                                            //if all of the recent samples are below .1 (stored as 100)
+                                                            if(tunelist.Tuners[tunidx].PrevBitrates.Max() < 100 && tunelist.Tuners[tunidx].PrevBitrates.Count >= concurrentBitrate)
                                                             {
                                                                     tunelist.Tuners[tunidx].OutgoingPacket = false;
                                                                     String pastbits = "";

@@ -59,9 +59,8 @@ namespace COM1000AudioStreamer
                 process.StartInfo.Arguments = Arguments;
                 process.StartInfo.WindowStyle = ProcessWindowStyle.Normal;
 
-                // The tuner is resolved to a list index once. Every later read and write inside
-                // the output handler goes through this index, so reordering tunelist while the
-                // process runs would make updates land on a different tuner.
+                // The tuner is resolved to a list index here, and again for each output line,
+                // because a poll may replace or reorder tunelist while the process runs.
                 int tunidx = getTunerIndexValue(t,tunelist);
      
                 try
@@ -79,6 +78,7 @@ namespace COM1000AudioStreamer
                         }
                         if (!String.IsNullOrEmpty(outLine.Data))
                         {
+                            tunidx = getTunerIndexValue(t, tunelist);
                             Console.WriteLine(outLine.Data);
                             try
                             {
@@ -159,10 +159,10 @@ namespace COM1000AudioStreamer
                                                 < DateTime.Now)
                                             {
                                                 // The tuner stops only when all 30 stored samples
-                                                // are 0. The values are whole kb/s, so "< 0.1" means
-                                                // every sample is 0. A single nonzero sample in the
-                                                // window keeps the stream running.
-                                                if (tunelist.Tuners[tunidx].PrevBitrates.Max() < 0.1 && tunelist.Tuners[tunidx].PrevBitrates.Count >= numDataPoints)
+                                                // are below 0.1 Mb/s. The values are whole kb/s, so
+                                                // that is below 100. A single sample at or above it
+                                                // in the window keeps the stream running.
+                                                if (tunelist.Tuners[tunidx].PrevBitrates.Max() < 100 && tunelist.Tuners[tunidx].PrevBitrates.Count >= numDataPoints)
                                                 {
                                                     tunelist.Tuners[tunidx].OutgoingPacket = false;
                                                     string prevbitrates = "";
@@ -364,9 +364,9 @@ namespace COM1000AudioStreamer
                                 }
                                 else
                                 {
-                                    processtokill.Close();
-                                    Thread.Sleep(1000);
                                     processtokill.Kill();
+                                    Thread.Sleep(1000);
+                                    processtokill.Close();
                                 }
                             }
                             catch (Exception e)
@@ -407,10 +407,13 @@ namespace COM1000AudioStreamer
         {
             if (status)
             {
-                // Each call creates a new bitmap and thumbnail, and the caller owns both.
-                return new Bitmap(Properties.Resources.go32).GetThumbnailImage(20, 20, null, System.IntPtr.Zero);
+                // Each call creates a new thumbnail, which the caller owns. The bitmap it is made
+                // from is disposed here.
+                using (Bitmap go = new Bitmap(Properties.Resources.go32))
+                    return go.GetThumbnailImage(20, 20, null, System.IntPtr.Zero);
             }
-            return new Bitmap(Properties.Resources.stop32).GetThumbnailImage(20, 20, null, System.IntPtr.Zero);
+            using (Bitmap stop = new Bitmap(Properties.Resources.stop32))
+                return stop.GetThumbnailImage(20, 20, null, System.IntPtr.Zero);
         }
         private void dataGridView1_CurrentCellDirtyStateChanged(object sender, EventArgs e)
         {
@@ -639,10 +642,10 @@ namespace COM1000AudioStreamer
                 {
                     dlg.ShowDialog();
                 }
-                // When called during form close, this blocks the UI thread until every tuner has
-                // been handled. Because of the wait loop above, that can take up to 20 s per
-                // active tuner.
-                t.Wait();
+                // When called during form close, this keeps the UI thread here until every tuner
+                // has been handled, pumping messages so that the task's Invoke calls can run.
+                // Because of the wait loop above, that can take up to 20 s per active tuner.
+                while (!t.Wait(100)) Application.DoEvents();
 
                 stopallinprogress = false;
             }
@@ -675,9 +678,9 @@ namespace COM1000AudioStreamer
 
                             if (dt.AddSeconds(45) < DateTime.Now)
                             {
-                                // The strike counter is only reset by StopVLCProcess or the
-                                // Exiting-thread handler, not by a fresh update. Strikes therefore
-                                // build up across separate stalls.
+                                // The strike counter is reset by StopVLCProcess, the Exiting-thread
+                                // handler, or a poll that finds the stream updating again, so
+                                // strikes count one stall only.
                                 if (tunelist.Tuners[i].UpdateTime.AddSeconds(20) < DateTime.Now || tunelist.Tuners[i].PendingStop == true)
                                 {
                                     tunelist.Tuners[i].OutgoingPacketNumDetected++;
@@ -686,9 +689,7 @@ namespace COM1000AudioStreamer
                                         TimeSpan t = DateTime.Now - tunelist.Tuners[i].UpdateTime;
                                         tunelist.Tuners[i].OutgoingPacket = false;
 
-                                        // TimeSpan.Seconds is only the seconds component, so a 75
-                                        // s gap is logged as 15.
-                                        StopVLCProcess(tunelist.Tuners[i], "Transcode not updated for " + t.Seconds + " seconds. ");
+                                        StopVLCProcess(tunelist.Tuners[i], "Transcode not updated for " + (int)t.TotalSeconds + " seconds. ");
                                     }
                                 }
                                 else if (tunelist.Tuners[i].VLCPID <= 0)
@@ -698,6 +699,7 @@ namespace COM1000AudioStreamer
                                 else if (tunelist.Tuners[i].VLCPID > 0)
                                 {
                                     tunelist.Tuners[i].OutgoingPacket = true;
+                                    tunelist.Tuners[i].OutgoingPacketNumDetected = 0;
                                 }
                             }
                             else

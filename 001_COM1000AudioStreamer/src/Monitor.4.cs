@@ -52,6 +52,7 @@ namespace COM1000AudioStreamer
 				}
 
 				ManagementObjectSearcher searchOS = new ManagementObjectSearcher("select * from Win32_OperatingSystem");
+				searchOS.Scope = searchProcessor.Scope;
 
 				var lst = searchOS.Get().Cast<ManagementObject>().Select(mo => new { Name = mo["Name"], Usage = mo["TotalVisibleMemorySize"]}).ToList();
 				var lst1 = searchOS.Get().Cast<ManagementObject>().Select(mo => new { Name = mo["Name"], Usage = mo["FreePhysicalMemory"] }).ToList();
@@ -108,10 +109,10 @@ namespace COM1000AudioStreamer
 				else
 				{
 					// The first reading over the limit only stamps the time. A later one acts once
-					// the seconds part of the elapsed time exceeds CPULimitTime.
+					// the elapsed time exceeds CPULimitTime seconds.
 					TimeSpan ts = DateTime.Now - CPUOverLimit;
 
-					if (ts.Seconds > Convert.ToInt16(Properties.Settings.Default.CPULimitTime))
+					if (ts.TotalSeconds > Convert.ToInt16(Properties.Settings.Default.CPULimitTime))
 					{
 						bool found = false;
 
@@ -181,7 +182,7 @@ namespace COM1000AudioStreamer
 				{
 					TimeSpan ts = DateTime.Now - CPUUnderLimit;
 
-					if (ts.Seconds > Convert.ToInt16(Properties.Settings.Default.CPULimitTime))
+					if (ts.TotalSeconds > Convert.ToInt16(Properties.Settings.Default.CPULimitTime))
 					{
 						bool found = false;
 
@@ -266,7 +267,7 @@ namespace COM1000AudioStreamer
 					{
 						TimeSpan ts = DateTime.Now - CPUOverLimit;
 
-						if (ts.Seconds > Convert.ToInt16(Properties.Settings.Default.CPULimitTime))
+						if (ts.TotalSeconds > Convert.ToInt16(Properties.Settings.Default.CPULimitTime))
 						{
 							bool found = false;
 
@@ -327,7 +328,7 @@ namespace COM1000AudioStreamer
 					{
 						TimeSpan ts = DateTime.Now - CPUUnderLimit;
 
-						if (ts.Seconds > Convert.ToInt16(Properties.Settings.Default.CPULimitTime))
+						if (ts.TotalSeconds > Convert.ToInt16(Properties.Settings.Default.CPULimitTime))
 						{
 							bool found = false;
 
@@ -420,7 +421,7 @@ namespace COM1000AudioStreamer
 						{
 							TimeSpan ts = DateTime.Now - CPUOverLimit;
 
-							if (ts.Seconds > Convert.ToInt16(Properties.Settings.Default.CPULimitTime))
+							if (ts.TotalSeconds > Convert.ToInt16(Properties.Settings.Default.CPULimitTime))
 							{
 								bool found = false;
 
@@ -481,7 +482,7 @@ namespace COM1000AudioStreamer
 						{
 							TimeSpan ts = DateTime.Now - CPUUnderLimit;
 
-							if (ts.Seconds > Convert.ToInt16(Properties.Settings.Default.CPULimitTime))
+							if (ts.TotalSeconds > Convert.ToInt16(Properties.Settings.Default.CPULimitTime))
 							{
 								bool found = false;
 
@@ -542,7 +543,7 @@ namespace COM1000AudioStreamer
 		/// <summary>
 		/// Finds the performance-counter instance name for a pid when several processes share a
 		/// name. Instances are probed as name#1, name#2 and so on, comparing each "ID Process"
-		/// value with the pid. Only the message for an instance that does not exist is swallowed,
+		/// value with the pid. Only the error for an instance that does not exist is swallowed,
 		/// and then the plain process name is returned. The plain name itself is never probed, only
 		/// used as that fallback.
 		/// </summary>
@@ -558,6 +559,7 @@ namespace COM1000AudioStreamer
 				{
 					if (pid != (int)performanceCounter.NextValue())
 					{
+						performanceCounter.Dispose();
 						num++;
 						str1 = string.Concat(processName, "#", num);
 						performanceCounter = new PerformanceCounter("Process", "ID Process", str1, true);
@@ -571,10 +573,16 @@ namespace COM1000AudioStreamer
 			}
 			catch (SystemException systemException)
 			{
-				if (systemException.Message != string.Concat("Instance '", str1, "' does not exist in the specified Category."))
+				// A missing instance throws InvalidOperationException, whatever the language of
+				// its message.
+				if (!(systemException is InvalidOperationException))
 				{
 					throw;
 				}
+			}
+			finally
+			{
+				performanceCounter.Dispose();
 			}
 			return str;
 		}
@@ -657,10 +665,14 @@ namespace COM1000AudioStreamer
 		/// </summary>
 		private string AppendToFifo(string s)
 		{
-			if (fifo.Count() > 5000)
-				fifo.RemoveAt(0);
-			fifo.Add(s);
-			return String.Join("", fifo);
+			// Worker threads log too, so the list is changed under a lock.
+			lock (fifo)
+			{
+				if (fifo.Count() > 5000)
+					fifo.RemoveAt(0);
+				fifo.Add(s);
+				return String.Join("", fifo);
+			}
 		}
 
 		/// <summary>
@@ -780,6 +792,7 @@ namespace COM1000AudioStreamer
 
 					result = client.Channel_Tune(tuneConfig);
 				}
+				client.Close();
 			}
 		}
 
@@ -881,8 +894,8 @@ namespace COM1000AudioStreamer
 
 		private void pictureBox_checkall_Click(object sender, EventArgs e)
 		{
-			// Enables every tuner whose grid row is editable, on a pool thread. Read-only rows
-			// keep their state.
+			// Enables every tuner whose grid row is editable, in a task on the UI thread, which
+			// owns the grid. Read-only rows keep their state.
 			Task.Factory.StartNew(() =>
 			{
 				foreach (var tuner in tunelist.Tuners)
@@ -892,7 +905,7 @@ namespace COM1000AudioStreamer
 						tuner.Enabled = true;
 					}
 				}
-			})
+			}, CancellationToken.None, TaskCreationOptions.None, TaskScheduler.FromCurrentSynchronizationContext())
 			  .ContinueWith(task =>
 			  {
 				  // The grid is refreshed through Invoke because the continuation runs off the UI

@@ -14,6 +14,7 @@ namespace COM1000AudioStreamer
     {
         private void pictureBox_uncheckall_Click(object sender, EventArgs e)
         {
+            // The task runs on the UI thread, which owns the grid.
             Task.Factory.StartNew(() =>
             {
                 foreach (var tuner in tunelist.Tuners)
@@ -25,7 +26,7 @@ namespace COM1000AudioStreamer
                     if (selectedrow.ReadOnly == false)
                         tuner.Enabled = false;
                 }
-            }).ContinueWith((task) =>
+            }, System.Threading.CancellationToken.None, TaskCreationOptions.None, TaskScheduler.FromCurrentSynchronizationContext()).ContinueWith((task) =>
             {
                 try
                 {

@@ -449,10 +449,11 @@ namespace COM1000AudioStreamer
             dataGridView1.AutoGenerateColumns = false;
             // Rebinding the DataSource resets the scroll position, so it is saved first and
             // restored afterwards. The value is clamped to 0 because the index is -1 when no rows
-            // are shown, and setting -1 would throw.
+            // are shown, and to the last row because the new list may be shorter; any index
+            // outside the rows would throw.
             int i = dataGridView1.FirstDisplayedScrollingRowIndex;
             dataGridView1.DataSource = tunelist.Tuners;
-            dataGridView1.FirstDisplayedScrollingRowIndex = Math.Max(0,i);
+            if (dataGridView1.RowCount > 0) dataGridView1.FirstDisplayedScrollingRowIndex = Math.Min(Math.Max(0,i), dataGridView1.RowCount - 1);
 
             foreach (Tuner t in tunelist.Tuners)
             {
@@ -551,6 +552,11 @@ namespace COM1000AudioStreamer
 
                             //this section counts actively running streams
                             if (playtunertest.OutgoingPacket && playtunertest.InputBitrate != "0.00 Mb/s") streamsactive++;
+                        }
+                        catch (Exception ex)
+                        {
+                            // A failed start or stop is logged, and the pass goes on with the next tuner.
+                            WriteToTextboxLog("Start pass: " + ex.Message);
                         }
                         finally
                         {

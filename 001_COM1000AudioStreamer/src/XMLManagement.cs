@@ -127,6 +127,8 @@ namespace COM1000AudioStreamer
                 }
                 catch (Exception)
                 {
+                    // The failed pass did not reach Close, so its channel is aborted.
+                    if (bridge != null) bridge.Abort();
                 }
 
                 bridge = null;
@@ -422,6 +424,7 @@ namespace COM1000AudioStreamer
             try
             {
                 html = webdownload.DownloadString(uri);
+                serverretry = 0;
             }
 
             catch (WebException)
@@ -439,12 +442,14 @@ namespace COM1000AudioStreamer
                 }
 				else
 				{
-                    // serverretry is static and shared with RetreiveHTMLPage_Refresh. Starting
-                    // from 0, there are two retries 200 ms apart; the third failure returns the
-                    // sentinel and resets the count to 0.
+                    // serverretry is static and shared with RetreiveHTMLPage_Refresh, and a
+                    // success resets it. Starting from 0, there are two retries 200 ms apart; the
+                    // third failure returns the sentinel and resets the count to 0.
                     serverretry++;
                     System.Threading.Thread.Sleep(200);
-                    RetreiveHTMLPage(COM1000IPAddress, url);
+                    // The retry takes the busy flag itself, and its page is the result.
+                    requestbusy = false;
+                    html = RetreiveHTMLPage(COM1000IPAddress, url);
 				}
             }
 
@@ -476,6 +481,7 @@ namespace COM1000AudioStreamer
                 try
                 {
                     html = webdownload.DownloadString(uri);
+                    serverretry = 0;
                 }
                 catch (WebException)
                 {
@@ -485,13 +491,12 @@ namespace COM1000AudioStreamer
                     {
                         serverretry = 0;
                         webdownload.Dispose();
-                        requestbusy = false;
                         return "Unable to Reach Server";
                     }
                     else
                     {
-                        // Uses the same static counter as RetreiveHTMLPage. Three failures in a
-                        // row return the sentinel.
+                        // Uses the same static counter as RetreiveHTMLPage, which a success
+                        // resets. Three failures in a row return the sentinel.
                         serverretry++;
                         System.Threading.Thread.Sleep(200);
                         html = RetreiveHTMLPage_Refresh(COM1000IPAddress, url);
